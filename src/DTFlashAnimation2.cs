@@ -1,0 +1,100 @@
+using System;
+using System.Runtime.CompilerServices;
+using UnityScript.Lang;
+using UnityEngine;
+
+[Serializable]
+public class DTFlashAnimation2 : ScriptableObject
+{
+	public float m_fDuration;
+
+	public UnityScript.Lang.Array m_Tracks;
+
+	public DTFlashAnimation2()
+	{
+		m_Tracks =    new UnityScript.Lang.Array();
+	}
+
+	/// <summary>
+	/// Same layout as DTFlashAnimation, but with pivot x/y, brightness and a tween flag added to
+	/// the full record.
+	/// </summary>
+	public virtual void LoadData(UnityScript.Lang.Array trackDatas)
+	{
+		int i = 0;
+		int j = 0;
+		DTFlashAnimationTrack2 track = null;
+		DTFlashAnimationKeyFrame2 keyFrame = null;
+
+		for (i = 0; i < m_Tracks.length; i++)
+		{
+			track = m_Tracks[i] as DTFlashAnimationTrack2;
+			for (j = 0; j < track.m_KeyFrames.length; j++)
+			{
+				object oKeyFrame = track.m_KeyFrames[j];
+				if (!(oKeyFrame is DTFlashAnimationKeyFrame2))
+				{
+					oKeyFrame = Boo.Lang.Runtime.RuntimeServices.Coerce(oKeyFrame, typeof(DTFlashAnimationKeyFrame2));
+				}
+				keyFrame = (DTFlashAnimationKeyFrame2)oKeyFrame;
+				UnityEngine.Object.Destroy(keyFrame);
+			}
+			UnityEngine.Object.Destroy(track);
+		}
+		m_Tracks.Clear();
+
+		m_fDuration = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(trackDatas[0]);
+		for (i = 1; i < trackDatas.length; i++)
+		{
+			// Previous tracks and keyframes are destroyed above, so outside references to them go
+			// stale.
+			track = (DTFlashAnimationTrack2)ScriptableObject.CreateInstance(typeof(DTFlashAnimationTrack2));
+			object oTrackData = trackDatas[i];
+			if (!(oTrackData is string))
+			{
+				oTrackData = Boo.Lang.Runtime.RuntimeServices.Coerce(oTrackData, typeof(string));
+			}
+			string szTrackData = (string)oTrackData;
+			string[] keyFrameDatas = szTrackData.Split('|');
+			for (j = 0; j < keyFrameDatas.Length; j++)
+			{
+				keyFrame = (DTFlashAnimationKeyFrame2)ScriptableObject.CreateInstance(typeof(DTFlashAnimationKeyFrame2));
+				string[] values = keyFrameDatas[j].Split(',');
+				int iNbValues = values.Length;
+				int iIndex = 0;
+				keyFrame.m_fTime = UnityBuiltins.parseFloat(values[iIndex++]);
+				if (iIndex < iNbValues)
+				{
+					// A full record needs eleven values after the time; fewer than that but more
+					// than five makes the parse go past the end of the array.
+					if (iNbValues > 5)
+					{
+						keyFrame.m_szObjectName = values[iIndex++];
+						keyFrame.m_fTransformX = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fTransformY = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fPosX = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fPosY = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fRot = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fScaleX = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fScaleY = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fAlpha = UnityBuiltins.parseFloat(values[iIndex++]);
+						keyFrame.m_fBrightness = UnityBuiltins.parseFloat(values[iIndex++]);
+						// Any nonzero number turns tweening on.
+						keyFrame.m_bTween = UnityBuiltins.parseFloat(values[iIndex++]) != 0;
+					}
+					// Trailing values are event names; m_Events stays null when there are none.
+					if (iIndex < iNbValues)
+					{
+						keyFrame.m_Events = new UnityScript.Lang.Array();
+						while (iIndex < iNbValues)
+						{
+							keyFrame.m_Events.Add(values[iIndex++]);
+						}
+					}
+				}
+				track.m_KeyFrames.Add(keyFrame);
+			}
+			m_Tracks.Add(track);
+		}
+	}
+}
