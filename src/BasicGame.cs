@@ -18,29 +18,29 @@ public class BasicGame : DTMonoBehaviour
 	/// The newest instance replaces the static one and survives scene loads; Init runs here, before
 	/// Start.
 	/// </summary>
-	public override void Awake()
+	public virtual void Awake()
 	{
 		m_Instance = this;
 		UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
 		this.Init();
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 	}
 
-	public override void Init()
+	public virtual void Init()
 	{
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 	}
 
 	/// <summary>
 	/// Always reports sound on.
 	/// </summary>
-	public override bool IsSoundOn()
+	public virtual bool IsSoundOn()
 	{
 		return true;
 	}

@@ -14,7 +14,7 @@ public class DTFlashAnimationContainer2 : DTMonoBehaviour
 		m_Anims =    new System.Collections.Hashtable();
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 	}
 

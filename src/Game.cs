@@ -167,7 +167,7 @@ public class Game : DTMonoBehaviour
   /// Runs before Start, so the player's saved options and tutorial flags are loaded before Start
   /// applies them.
   /// </summary>
-  public override void Awake()
+  public virtual void Awake()
   {
     m_PlayerInfo = PlayerInfo.GetInstance();
     m_PlayerInfo.LoadPlayerInfo();
@@ -192,7 +192,7 @@ public class Game : DTMonoBehaviour
     m_szSocialPostMessage = m_HighscoreSocialPostMessage.Text;
   }
 
-  public override void Start()
+  public virtual void Start()
   {
     // The camera starts at height 0, the main menu position. Every wall slide later tweens y and z
     // away from here.
@@ -241,7 +241,7 @@ public class Game : DTMonoBehaviour
   /// Switches the active panel. Menu wheels get their ten text and icon slots only the first time
   /// each mode is entered; the setup flags stop the prefabs being added again.
   /// </summary>
-  public override void SetMode(Mode eMode)
+  public virtual void SetMode(Mode eMode)
   {
     Transform   wheelText = null;
     Transform   wheelIcon = null;
@@ -470,7 +470,7 @@ public class Game : DTMonoBehaviour
   /// Called every frame. It does work only while m_bSetupWheels is set and keeps regenerating
   /// wheels until the series numbers pass validation.
   /// </summary>
-  public override void UpdateSetupWheels()
+  public virtual void UpdateSetupWheels()
   {
     if (m_bSetupWheels)
     {
@@ -520,7 +520,7 @@ public class Game : DTMonoBehaviour
   /// that beats the record. Local lists are kept sorted in descending order, so element 0 is the
   /// best.
   /// </summary>
-  public override void UpdateScorePanels()
+  public virtual void UpdateScorePanels()
   {
     if (!IsCasualMode())
     {
@@ -536,7 +536,7 @@ public class Game : DTMonoBehaviour
   /// Coroutine that shows one overlay state. Hidden hides everything. Submit shows the form. Every
   /// other state shows the board plus at most one filter menu.
   /// </summary>
-  public override IEnumerator SetHighscoreMode(HighscoreMode eMode)
+  public virtual IEnumerator SetHighscoreMode(HighscoreMode eMode)
   {
     m_eHighscoreMode = eMode;
 
@@ -668,7 +668,7 @@ public class Game : DTMonoBehaviour
   /// Rebuilds the value lists and text slots of every wheel for the current mode. The old texts are
   /// destroyed and ten new ones created, because each mode uses a different text prefab.
   /// </summary>
-  public override void SetupWheels()
+  public virtual void SetupWheels()
   {
     Transform   wheelText = null;
     Wheel     wheel = null;
@@ -969,7 +969,7 @@ public class Game : DTMonoBehaviour
   /// are applied left to right from a start of 0. For example, 2 + 1 x 2 gives 0+2=2, 2+1=3, 3x2=6.
   /// Only positive numbers change the running value.
   /// </summary>
-  public override void StartRound()
+  public virtual void StartRound()
   {
     int value = 0;
     // Draws again until the target is an integer, since the wheels can only show integers.
@@ -1057,7 +1057,7 @@ public class Game : DTMonoBehaviour
   /// <summary>
   /// Runs as a coroutine because losing a challenge waits 2 seconds before showing the submit form.
   /// </summary>
-  public override IEnumerator OnAccept()
+  public virtual IEnumerator OnAccept()
   {
     m_GamePanel.PunchAcceptButton();
 
@@ -1355,7 +1355,7 @@ public class Game : DTMonoBehaviour
       PlaySFXSound(m_ButtonSound);
   }
 
-  public override void OnBack()
+  public virtual void OnBack()
   {
     PunchBackButton();
 
@@ -1374,7 +1374,7 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void GoToMainMenu()
+  public virtual void GoToMainMenu()
   {
     SetMode(Mode.MainMenu);
 
@@ -1384,7 +1384,7 @@ public class Game : DTMonoBehaviour
     iTween.MoveTo(Camera.main.gameObject, iTween.Hash ("y", m_fTargetCamPosY, "z", m_fTargetCamPosZ, "time", 1.0f, "easetype", iTween.EaseType.easeInQuad, "oncompletetarget", gameObject, "oncomplete", "OnWallSlideDone"));
   }
 
-  public override void GoToGameMenu()
+  public virtual void GoToGameMenu()
   {
     // StartSpin is stopped by name, so it must keep being started by name for this to work.
     if (m_bSpinningWheels)
@@ -1408,7 +1408,7 @@ public class Game : DTMonoBehaviour
   /// Tween callback. The final position is forced exactly, then the game or tutorials are allowed
   /// to start.
   /// </summary>
-  public override void OnWallSlideDone()
+  public virtual void OnWallSlideDone()
   {
     Vector3 vPos = Camera.main.transform.position;
     vPos.y = m_fTargetCamPosY;
@@ -1479,7 +1479,7 @@ public class Game : DTMonoBehaviour
   /// Basic mode's timer runs at once. Other modes start spinning, and UpdateSpin turns the timer on
   /// when the spin ends.
   /// </summary>
-  public override void StartGame()
+  public virtual void StartGame()
   {
     if (!IsCasualMode())
     {
@@ -1493,7 +1493,7 @@ public class Game : DTMonoBehaviour
       StartCoroutine("StartSpin");
   }
 
-  public override string GetOperatorText(Operator eOp)
+  public virtual string GetOperatorText(Operator eOp)
   {
     return eOp == Operator.Add ? "+" :
            eOp == Operator.Subtract ? "-" :
@@ -1501,7 +1501,7 @@ public class Game : DTMonoBehaviour
            eOp == Operator.Divide ? "÷" : string.Empty;
   }
 
-  public override void Update()
+  public virtual void Update()
   {
     // Setup and spin run before input and wheel display, so this frame's wheels already show the
     // regenerated values.
@@ -1521,7 +1521,7 @@ public class Game : DTMonoBehaviour
   /// Input is taken only when no overlay or hint is open. In challenge modes it stops once time
   /// runs out or three failures occur.
   /// </summary>
-  public override void UpdateInputs()
+  public virtual void UpdateInputs()
   {
     m_bHasMovedWheel = false;
 
@@ -1586,7 +1586,7 @@ public class Game : DTMonoBehaviour
   /// Wraps any integer into [0, iMax), including negatives. For example, (-3, 10) gives 10 - 3 = 7.
   /// (-10, 10) gives 10 first, and the final modulo turns it into 0. iMax must not be 0.
   /// </summary>
-  public override int GetLoopingSelection(int i, int iMax)
+  public virtual int GetLoopingSelection(int i, int iMax)
   {
     if (i < 0)
       i = iMax - Mathf.Abs(i) % iMax;
@@ -1598,7 +1598,7 @@ public class Game : DTMonoBehaviour
   /// Each frame, refreshes the visible texts from each wheel's angle, then spins or snaps the
   /// wheels.
   /// </summary>
-  public override void UpdateWheels()
+  public virtual void UpdateWheels()
   {
     if (m_eMode == Mode.Game)
     {
@@ -1790,7 +1790,7 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void UpdateSelectedGameMode()
+  public virtual void UpdateSelectedGameMode()
   {
     if (IsBasicMode())
     {
@@ -1834,7 +1834,7 @@ public class Game : DTMonoBehaviour
   /// hidden. Slot indices wrap over 10, while text indices wrap over texts.Length, so short lists
   /// repeat around the wheel.
   /// </summary>
-  public override void SetWheelTexts(int iSelection, Array wheelTexts, string[] texts, bool bDynamicTextSize)
+  public virtual void SetWheelTexts(int iSelection, Array wheelTexts, string[] texts, bool bDynamicTextSize)
   {
     Transform   wheelText = null;
     string      szText = null;
@@ -1895,7 +1895,7 @@ public class Game : DTMonoBehaviour
   /// <summary>
   /// Same five-slot update as SetWheelTexts, but for the icon sprite frames.
   /// </summary>
-  public override void SetWheelIcons(int iSelection, Array wheelIcons, int[] icons)
+  public virtual void SetWheelIcons(int iSelection, Array wheelIcons, int[] icons)
   {
     Transform   wheelIcon = null;
     int     iIcon;
@@ -1926,7 +1926,7 @@ public class Game : DTMonoBehaviour
     SetSpriteFrame(GetPackedSprite(wheelIcon.gameObject, "Icon").gameObject, iIcon);
   }
 
-  public override void SnapWheel(Wheel wheel)
+  public virtual void SnapWheel(Wheel wheel)
   {
     // The wheel being dragged is left alone, so snapping does not fight the player's finger.
     if (wheel != m_SelectedWheel)
@@ -1941,7 +1941,7 @@ public class Game : DTMonoBehaviour
   /// A coroutine only so that the end of a challenge can wait 2 seconds before the submit form. It
   /// is started every frame from Update.
   /// </summary>
-  public override IEnumerator UpdateGame()
+  public virtual IEnumerator UpdateGame()
   {
     if (m_eMode == Mode.Game && !IsCasualMode())
     {
@@ -2001,7 +2001,7 @@ public class Game : DTMonoBehaviour
   /// Picks the nearest hit along the ray. The screenshot area is skipped so it does not block the
   /// wheels behind it.
   /// </summary>
-  public override void MouseDown(Vector3 position)
+  public virtual void MouseDown(Vector3 position)
   {
     Transform   t = null;
     float       fMinDist = 999999.0f;
@@ -2044,7 +2044,7 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void MouseMove(Vector3 position)
+  public virtual void MouseMove(Vector3 position)
   {
     if (m_SelectedWheel)
     {
@@ -2080,13 +2080,13 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void PlaySFXSound(AudioClip clip)
+  public virtual void PlaySFXSound(AudioClip clip)
   {
     if (m_PlayerInfo.m_bSound)
       m_SFXSoundSource.PlayOneShot(clip);
   }
 
-  public override void PunchBackButton()
+  public virtual void PunchBackButton()
   {
     Quaternion quat = m_GamePanel.m_BackButton.transform.localRotation;
     Vector3 angles = quat.eulerAngles;
@@ -2097,31 +2097,31 @@ public class Game : DTMonoBehaviour
     iTween.RotateTo(m_GamePanel.m_BackButton, iTween.Hash("z", 90, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad));
   }
 
-  public override void ToggleMusic()
+  public virtual void ToggleMusic()
   {
     SetMusicOn(!m_PlayerInfo.m_bMusic);
   }
 
-  public override void ToggleSound()
+  public virtual void ToggleSound()
   {
     SetSoundsOn(!m_PlayerInfo.m_bSound);
   }
 
-  public override void SetMusicOn(bool bOn)
+  public virtual void SetMusicOn(bool bOn)
   {
     m_PlayerInfo.m_bMusic = bOn;
     SavePlayerInfo();
     ApplyOptions();
   }
 
-  public override void SetSoundsOn(bool bOn)
+  public virtual void SetSoundsOn(bool bOn)
   {
     m_PlayerInfo.m_bSound = bOn;
     SavePlayerInfo();
     ApplyOptions();
   }
 
-  public override void ApplyOptions()
+  public virtual void ApplyOptions()
   {
     audio.volume = m_PlayerInfo.m_bMusic ? 1.0f : 0.0f;
     m_SFXSoundSource.volume = m_PlayerInfo.m_bSound ? 1.0f : 0.0f;
@@ -2139,35 +2139,35 @@ public class Game : DTMonoBehaviour
     m_MenuIcons[3] = m_PlayerInfo.m_bSound ? 21 : 22;
   }
 
-  public override void SavePlayerInfo()
+  public virtual void SavePlayerInfo()
   {
     m_PlayerInfo.SavePlayerInfo();
   }
 
-  public override void SpawnNumberParticles()
+  public virtual void SpawnNumberParticles()
   {
     Transform newParticles = (Transform)Instantiate(m_GamePanel.m_NumberParticles);
     newParticles.parent = m_GamePanel.m_NumberParticlesPoint;
     newParticles.localPosition = Vector3.zero;
   }
 
-  public override void SpawnSkullParticles(Transform skull)
+  public virtual void SpawnSkullParticles(Transform skull)
   {
     Transform newParticles = (Transform)Instantiate(m_GamePanel.m_SkullParticles);
     newParticles.position = skull.position;
   }
 
-  public override bool IsBasicMode()
+  public virtual bool IsBasicMode()
   {
     return m_eGameMode == GameMode.NormalCasual || m_eGameMode == GameMode.NormalChallenge;
   }
 
-  public override bool IsInvertedMode()
+  public virtual bool IsInvertedMode()
   {
     return m_eGameMode == GameMode.InvertedCasual || m_eGameMode == GameMode.InvertedChallenge;
   }
 
-  public override bool IsSeriesMode()
+  public virtual bool IsSeriesMode()
   {
     return m_eGameMode == GameMode.SeriesCasual || m_eGameMode == GameMode.SeriesChallenge;
   }
@@ -2176,7 +2176,7 @@ public class Game : DTMonoBehaviour
   /// Also called by name through StartCoroutine. It runs as a plain method, so all of this happens
   /// at once.
   /// </summary>
-  public override void StartSpin()
+  public virtual void StartSpin()
   {
     // The timer pauses during the spin, so spin time costs nothing in a challenge.
     m_bTimerActive = false;
@@ -2206,7 +2206,7 @@ public class Game : DTMonoBehaviour
   /// After 2 seconds of spinning, it regenerates values every frame until they pass validation,
   /// then stops the wheels.
   /// </summary>
-  public override void UpdateSpin()
+  public virtual void UpdateSpin()
   {
     if (m_bSpinningWheels)
     {
@@ -2308,7 +2308,7 @@ public class Game : DTMonoBehaviour
   /// Fixes the question after a spin. The real values are written into the slots now facing the
   /// player, and the answer goes in a random slot of the answer wheel unless it is already there.
   /// </summary>
-  public override void SetSpinValues()
+  public virtual void SetSpinValues()
   {
     float fValue = 0.0f;
     if (IsInvertedMode())
@@ -2372,7 +2372,7 @@ public class Game : DTMonoBehaviour
   /// example, start 3, +4, +0 gives 3, 7, 11, 15, 19, 23. Start 20, +20, x2 gives 20, 80, 200, 440,
   /// 920, then 1880, so it is dropped.
   /// </summary>
-  public override void AddSeries(Array seriesArray, Array seriesInfo, float fStart, Operator eOp1, float fValue1, Operator eOp2, float fValue2, bool bAddBackward)
+  public virtual void AddSeries(Array seriesArray, Array seriesInfo, float fStart, Operator eOp1, float fValue1, Operator eOp2, float fValue2, bool bAddBackward)
   {
     float[] seriesValues = new float[6];
     seriesValues[0] = fStart;
@@ -2456,7 +2456,7 @@ public class Game : DTMonoBehaviour
   /// The difficulty tables use ever larger starts and steps. Expert and Master add two-operator
   /// series, and Master also adds their reverses. Operators are applied left to right.
   /// </summary>
-  public override void SetupSeries()
+  public virtual void SetupSeries()
   {
     for (int ii = 1 ; ii < 10 ; ++ii)
       for (int jj = 1 ; jj < 10 ; ++jj)
@@ -2565,7 +2565,7 @@ public class Game : DTMonoBehaviour
         }
   }
 
-  public override void SetupDifficultySeries()
+  public virtual void SetupDifficultySeries()
   {
     m_Series.Clear();
     m_SeriesInfo.Clear();
@@ -2582,7 +2582,7 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override Array GetSeriesArray()
+  public virtual Array GetSeriesArray()
   {
     // Only difficulties 0 to 4 have series tables. Any other index returns null.
     return m_iDifficulty == 0 ?  m_BeginnerSeries :
@@ -2592,7 +2592,7 @@ public class Game : DTMonoBehaviour
            m_iDifficulty == 4 ?  m_MasterSeries : null;
   }
 
-  public override Array GetSeriesInfo()
+  public virtual Array GetSeriesInfo()
   {
     return m_iDifficulty == 0 ?  m_BeginnerSeriesInfo :
            m_iDifficulty == 1 ?  m_IntermediateSeriesInfo :
@@ -2601,7 +2601,7 @@ public class Game : DTMonoBehaviour
            m_iDifficulty == 4 ?  m_MasterSeriesInfo : null;
   }
 
-  public override float GetGameModeTime()
+  public virtual float GetGameModeTime()
   {
     return 60.0f;
   }
@@ -2610,7 +2610,7 @@ public class Game : DTMonoBehaviour
   /// Evaluates the inverted wheels at their snapped slots, left to right, from a start of 0. Zero
   /// values are skipped.
   /// </summary>
-  public override float GetInvertedResult()
+  public virtual float GetInvertedResult()
   {
     float         value = 0;
     int         ii;
@@ -2660,7 +2660,7 @@ public class Game : DTMonoBehaviour
   /// The same evaluation with random choices per wheel. It is used to fill the answer wheel with
   /// plausible wrong answers.
   /// </summary>
-  public override float GetRandomInvertedResult()
+  public virtual float GetRandomInvertedResult()
   {
     float       value = 0.0f;
     int       ii;
@@ -2698,7 +2698,7 @@ public class Game : DTMonoBehaviour
   /// <summary>
   /// Uses the runtime equality operator because the list holds boxed numbers.
   /// </summary>
-  public override bool IsResultAlreadyInList(float fResult, Array results)
+  public virtual bool IsResultAlreadyInList(float fResult, Array results)
   {
     for (int ii = 0 ; ii < results.length ; ++ii)
       if (RuntimeServices.EqualityOperator(fResult, results[ii]))
@@ -2707,7 +2707,7 @@ public class Game : DTMonoBehaviour
     return false;
   }
 
-  public override void OnHighscoresDifficulty()
+  public virtual void OnHighscoresDifficulty()
   {
     PlaySFXSound(m_OverlayButtonSound);
 
@@ -2718,7 +2718,7 @@ public class Game : DTMonoBehaviour
       StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresMode()
+  public virtual void OnHighscoresMode()
   {
     PlaySFXSound(m_OverlayButtonSound);
 
@@ -2728,7 +2728,7 @@ public class Game : DTMonoBehaviour
       StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresTime()
+  public virtual void OnHighscoresTime()
   {
     PlaySFXSound(m_OverlayButtonSound);
 
@@ -2738,98 +2738,98 @@ public class Game : DTMonoBehaviour
       StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyBeginner()
+  public virtual void OnHighscoresDifficultyBeginner()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 0;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyBeginnerPlus()
+  public virtual void OnHighscoresDifficultyBeginnerPlus()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 1;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyIntermediate()
+  public virtual void OnHighscoresDifficultyIntermediate()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 2;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyIntermediatePlus()
+  public virtual void OnHighscoresDifficultyIntermediatePlus()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 3;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyAdvanced()
+  public virtual void OnHighscoresDifficultyAdvanced()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 4;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyAdvancedPlus()
+  public virtual void OnHighscoresDifficultyAdvancedPlus()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 5;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyExpert()
+  public virtual void OnHighscoresDifficultyExpert()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 6;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyExpertPlus()
+  public virtual void OnHighscoresDifficultyExpertPlus()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 7;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyMaster()
+  public virtual void OnHighscoresDifficultyMaster()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 8;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresDifficultyMasterPlus()
+  public virtual void OnHighscoresDifficultyMasterPlus()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreDifficulty = 9;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresModeNormal()
+  public virtual void OnHighscoresModeNormal()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreMode = 1;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresModeInverted()
+  public virtual void OnHighscoresModeInverted()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreMode = 3;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresModeSeries()
+  public virtual void OnHighscoresModeSeries()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreMode = 5;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresTimeYours()
+  public virtual void OnHighscoresTimeYours()
   {
     PlaySFXSound(m_OverlayButtonSound);
     // -1 selects local scores. 0 to 3 are the server periods, matching GetHighscoreTimeName.
@@ -2837,35 +2837,35 @@ public class Game : DTMonoBehaviour
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresTimeToday()
+  public virtual void OnHighscoresTimeToday()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreTime = 0;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresTimeWeek()
+  public virtual void OnHighscoresTimeWeek()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreTime = 1;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresTimeMonth()
+  public virtual void OnHighscoresTimeMonth()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreTime = 2;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresTimeAllTime()
+  public virtual void OnHighscoresTimeAllTime()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_iHighscoreTime = 3;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override void OnHighscoresOK()
+  public virtual void OnHighscoresOK()
   {
     PlaySFXSound(m_OverlayButtonSound);
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Hidden));
@@ -2873,7 +2873,7 @@ public class Game : DTMonoBehaviour
     GoToGameMenu();
   }
 
-  public override void OnHighscoresClose()
+  public virtual void OnHighscoresClose()
   {
     PlaySFXSound(m_OverlayButtonSound);
     // Returns to where the board was opened from: Hidden from the main menu, Submit from a
@@ -2881,12 +2881,12 @@ public class Game : DTMonoBehaviour
     StartCoroutine_Auto(SetHighscoreMode(m_eReturnHighscoreMode));
   }
 
-  public override void OnHighscoresPostScore()
+  public virtual void OnHighscoresPostScore()
   {
     StartCoroutine_Auto(PostScore());
   }
 
-  public override IEnumerator PostScore()
+  public virtual IEnumerator PostScore()
   {
     // The placeholder counts as no name.
     if (m_HighscoreName.Text == string.Empty || m_HighscoreName.Text == "Enter name...")
@@ -2938,7 +2938,7 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void OnHighscoresPostFacebook()
+  public virtual void OnHighscoresPostFacebook()
   {
     // Guards against a double post while a post is in flight or already done.
     if (m_bScorePostedFacebook || m_bPostingOnFacebook)
@@ -2973,7 +2973,7 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void OnFacebookPostHandler(string error, object result)
+  public virtual void OnFacebookPostHandler(string error, object result)
   {
     StartCoroutine_Auto(DoFacebookPostHandler(error, result));
   }
@@ -2981,7 +2981,7 @@ public class Game : DTMonoBehaviour
   /// <summary>
   /// A coroutine, so the error text can stay for 3 seconds before the label is restored.
   /// </summary>
-  public override IEnumerator DoFacebookPostHandler(string error, object result)
+  public virtual IEnumerator DoFacebookPostHandler(string error, object result)
   {
     if (error != null)
     {
@@ -3001,7 +3001,7 @@ public class Game : DTMonoBehaviour
     m_bPostingOnFacebook = false;
   }
 
-  public override void OnHighscoresPostTwitter()
+  public virtual void OnHighscoresPostTwitter()
   {
   }
 
@@ -3009,7 +3009,7 @@ public class Game : DTMonoBehaviour
   /// Mode codes are 1 for normal, 3 for inverted and 5 for series, with difficulties 0 to 9. Any
   /// other pair returns null. The lists belong to PlayerInfo and are changed in place.
   /// </summary>
-  public override Array GetLocalScores(int iMode, int iDifficulty)
+  public virtual Array GetLocalScores(int iMode, int iDifficulty)
   {
     Array scores = null;
     if (iMode == 1)
@@ -3055,7 +3055,7 @@ public class Game : DTMonoBehaviour
     return scores;
   }
 
-  public override void PostLocalScore()
+  public virtual void PostLocalScore()
   {
     // Adds the score, keeps the list in descending order, and trims it to 20. One score is added
     // per call, so removing a single element is enough.
@@ -3070,20 +3070,20 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void OpenGameLink(int iGame)
+  public virtual void OpenGameLink(int iGame)
   {
     OtherGameInfo info = m_OtherGamesInfos[iGame];
 
     Application.OpenURL(info.m_szAndroidLink);
   }
 
-  public override void OnMenuFacebook()
+  public virtual void OnMenuFacebook()
   {
     PlaySFXSound(m_OverlayButtonSound);
     Application.OpenURL("http://social.example/qallamath");
   }
 
-  public override void OnMenuTwitter()
+  public virtual void OnMenuTwitter()
   {
     PlaySFXSound(m_OverlayButtonSound);
     Application.OpenURL("http://social.example/qallamath");
@@ -3092,7 +3092,7 @@ public class Game : DTMonoBehaviour
   /// <summary>
   /// Login success resumes whichever action asked for it.
   /// </summary>
-  public override void facebookLogin()
+  public virtual void facebookLogin()
   {
     if (m_bLoginForPost)
       OnHighscoresPostFacebook();
@@ -3100,11 +3100,11 @@ public class Game : DTMonoBehaviour
       OnAskFriends();
   }
 
-  public override void facebookLoginFailed(string error)
+  public virtual void facebookLoginFailed(string error)
   {
   }
 
-  public override void OnHighscoresHighscores()
+  public virtual void OnHighscoresHighscores()
   {
     PlaySFXSound(m_OverlayButtonSound);
     m_eReturnHighscoreMode = HighscoreMode.Submit;
@@ -3113,7 +3113,7 @@ public class Game : DTMonoBehaviour
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
-  public override string GetDifficultyName(int iDifficulty)
+  public virtual string GetDifficultyName(int iDifficulty)
   {
     return iDifficulty == 0 ? "Beginner" :
            iDifficulty == 1 ? "Beginner+" :
@@ -3127,24 +3127,24 @@ public class Game : DTMonoBehaviour
            iDifficulty == 9 ? "Master+" : string.Empty;
   }
 
-  public override string GetHighscoreModeName(int iHighscoreMode)
+  public virtual string GetHighscoreModeName(int iHighscoreMode)
   {
     return iHighscoreMode == 1 ? "Normal" : iHighscoreMode == 3 ? "Inverted" : iHighscoreMode == 5 ? "Series" : string.Empty;
   }
 
-  public override string GetHighscoreTimeName(int iHighscoreTime)
+  public virtual string GetHighscoreTimeName(int iHighscoreTime)
   {
     return iHighscoreTime == -1 ? "Your Best" : iHighscoreTime == 0 ? "Daily Best" : iHighscoreTime == 1 ? "Weekly Best" : iHighscoreTime == 2 ? "Monthly Best" : iHighscoreTime == 3 ? "All Time Best" : string.Empty;
   }
 
-  public override IEnumerator DoSkullDust(ParticleEmitter dust)
+  public virtual IEnumerator DoSkullDust(ParticleEmitter dust)
   {
     dust.emit = true;
     yield return new WaitForSeconds(2.0f);
     dust.emit = false;
   }
 
-  public override void OnHintOK()
+  public virtual void OnHintOK()
   {
     PlaySFXSound(m_OverlayButtonSound);
     HideHint();
@@ -3165,40 +3165,40 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void ShowHint(string szTitle, string szMessage)
+  public virtual void ShowHint(string szTitle, string szMessage)
   {
     m_HintPanel.SetActiveRecursively(true);
     m_HintTitle.Text = szTitle;
     m_HintMessage.Text = szMessage;
   }
 
-  public override void HideHint()
+  public virtual void HideHint()
   {
     m_HintPanel.SetActiveRecursively(false);
   }
 
-  public override void ShowOperatorHint()
+  public virtual void ShowOperatorHint()
   {
     ShowHint("Order of Operations", "In Qallamath, the operators (plus, minus, multiply and divide) do not have precedence and are applied as they come.\n2+1x2 will therefore equal 6, not 4.");
     m_PlayerInfo.m_bSeenOperatorHint = true;
     SavePlayerInfo();
   }
 
-  public override void ShowDoubleBarrelHint()
+  public virtual void ShowDoubleBarrelHint()
   {
     ShowHint("Double Barrel", "When playing with 2 barrels, each barrel will be calculated separately and the central operator will combine the 2 results.");
     m_PlayerInfo.m_bSeenDoubleBarrelHint = true;
     SavePlayerInfo();
   }
 
-  public override void ShowNoCalculatorHint()
+  public virtual void ShowNoCalculatorHint()
   {
     ShowHint("No Calculator", "When playing Invert mode, take pride in your mental abilities, do not use your calculator.  Ancient civilizations did not need it, nor do you.");
     m_PlayerInfo.m_bSeenNoCalculatorHint = true;
     SavePlayerInfo();
   }
 
-  public override void OnAskFriends()
+  public virtual void OnAskFriends()
   {
     StartCoroutine_Auto(DoAskFriends());
   }
@@ -3207,7 +3207,7 @@ public class Game : DTMonoBehaviour
   /// A coroutine so the screenshot can be taken before the JPEG encoding. It needs a game in
   /// progress, no spin, and no help already asked this round.
   /// </summary>
-  public override IEnumerator DoAskFriends()
+  public virtual IEnumerator DoAskFriends()
   {
     if (!m_bHelpAskedFacebook && !m_bSpinningWheels && m_eMode == Mode.Game)
     {
@@ -3241,12 +3241,12 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void OnAskFriendsPostHandler(string error, object result)
+  public virtual void OnAskFriendsPostHandler(string error, object result)
   {
     DoAskFriendsPostHandler(error, result);
   }
 
-  public override void DoAskFriendsPostHandler(string error, object result)
+  public virtual void DoAskFriendsPostHandler(string error, object result)
   {
     if (error != null)
     {
@@ -3266,26 +3266,26 @@ public class Game : DTMonoBehaviour
     }
   }
 
-  public override void ShowAskFriendsHint()
+  public virtual void ShowAskFriendsHint()
   {
     ShowHint("You've Asked For Help", "When asking your friends for help, a screenshot and description is sent to your facebook wall so that people can help you.  Visit your facebook page to see your friend's comments.");
     m_PlayerInfo.m_bSeenAskFriendsHint = true;
     SavePlayerInfo();
   }
 
-  public override void ShowNormalChallengeHint()
+  public virtual void ShowNormalChallengeHint()
   {
     ShowHint("Normal vs. Challenge", "The normal, inverted and series modes have a casual mode where you can play at your own pace and ask friends for help and a challenge mode where you have limited time and attempts and can submit your scores.");
     m_PlayerInfo.m_bSeenNormalChallengeHint = true;
     SavePlayerInfo();
   }
 
-  public override bool IsCasualMode()
+  public virtual bool IsCasualMode()
   {
     return m_eGameMode == GameMode.NormalCasual || m_eGameMode == GameMode.InvertedCasual || m_eGameMode == GameMode.SeriesCasual;
   }
 
-  public override string GetAskHelpDescription()
+  public virtual string GetAskHelpDescription()
   {
     int     ii;
     int     jj;

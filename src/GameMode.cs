@@ -1,0 +1,9 @@
+public enum GameMode
+{
+	NormalCasual,
+	NormalChallenge,
+	InvertedCasual,
+	InvertedChallenge,
+	SeriesCasual,
+	SeriesChallenge,
+}

@@ -1,0 +1,9 @@
+public enum HighscoreMode
+{
+	Hidden,
+	Highscores,
+	Submit,
+	MenuDifficulty,
+	MenuMode,
+	MenuTime,
+}

@@ -1,0 +1,8 @@
+public enum MainMenu
+{
+	Play,
+	Highscores,
+	ToggleMusic,
+	ToggleSounds,
+	MoreGames,
+}

@@ -1,0 +1,7 @@
+public enum Mode
+{
+	MainMenu,
+	GameMenu,
+	MoreGames,
+	Game,
+}

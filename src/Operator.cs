@@ -1,0 +1,7 @@
+public enum Operator
+{
+	Add,
+	Subtract,
+	Multiply,
+	Divide,
+}
