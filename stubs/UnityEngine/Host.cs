@@ -47,12 +47,15 @@ namespace UnityEngine
 			Component[] start = s_PendingStart.ToArray();
 			s_PendingStart.Clear();
 			foreach (Component component in start)
+			{
+				component.m_bStarted = true;
 				if (component)
 					Call(component, "Start");
+			}
 
 			foreach (GameObject gameObject in m_Objects.ToArray())
 				foreach (Component component in gameObject.m_Components.ToArray())
-					if (gameObject.active && component && component is MonoBehaviour)
+					if (gameObject.active && component && component.m_bStarted && component is MonoBehaviour)
 						Call(component, "Update");
 
 			foreach (Routine routine in s_Routines.ToArray())

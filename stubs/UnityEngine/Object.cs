@@ -114,7 +114,7 @@ namespace UnityEngine
 							arrayCopy.SetValue(Remap(arrayCopy.GetValue(i), copies), i);
 						field.SetValue(copy, arrayCopy);
 					}
-					else if (fieldType.IsValueType || fieldType == typeof(string) || typeof(Object).IsAssignableFrom(fieldType) || fieldType.IsDefined(typeof(SerializableAttribute), false))
+					else if (fieldType.IsValueType || fieldType == typeof(string) || typeof(Object).IsAssignableFrom(fieldType) || (fieldType.IsDefined(typeof(SerializableAttribute), false) && fieldType.Namespace != "System.Collections"))
 						field.SetValue(copy, Remap(value, copies));
 				}
 			}
@@ -202,6 +202,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject m_GameObject;
+		internal bool m_bStarted;
 
 		public GameObject gameObject
 		{
