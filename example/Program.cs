@@ -188,6 +188,13 @@ public class Player
 				text.AppendLine(szIndent + szName + ": " + spriteText.Text.Replace("\n", " / "));
 			else if (field)
 				text.AppendLine(szIndent + szName + ": " + field.Text + (field.controlIsEnabled ? string.Empty : " (locked)"));
+			else if (child.name == "TimeNeedle")
+			{
+				// The needle points up when the time is full and sweeps down through the right.
+				Vector3 vNeedle = child.localRotation * new Vector3(1, 0, 0);
+				float fAngle = (float)(Math.Atan2(-vNeedle.x, vNeedle.y) * 180 / Math.PI + 360) % 360;
+				text.AppendLine(szIndent + "Time left: " + Mathf.RoundToInt(((fAngle < 90 ? fAngle + 360 : fAngle) - 180) / 3) + " s");
+			}
 			else if (child.name.StartsWith("Skull"))
 				text.AppendLine(szIndent + szName + ": " + (Mathf.Abs(Mathf.Abs(child.localRotation.eulerAngles.z - 180) - 180) < 90 ? "turned" : "-"));
 			Describe(child, text, szIndent);
