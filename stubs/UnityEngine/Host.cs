@@ -24,14 +24,14 @@ namespace UnityEngine
 		static List<Component> s_PendingStart = new List<Component>();
 		static List<Routine> s_Routines = new List<Routine>();
 		static Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
-		public static float m_fTime;
+		static float s_fTime;
 
 		// Awake for components added since the last frame, then Start, then Update on active
 		// behaviours, then coroutines and tweens.
 		public static void RunFrame(float fDeltaTime)
 		{
 			Time.deltaTime = fDeltaTime;
-			m_fTime += fDeltaTime;
+			s_fTime += fDeltaTime;
 
 			while (m_PendingAwake.Count > 0)
 			{
@@ -75,7 +75,7 @@ namespace UnityEngine
 			s_PendingStart.Clear();
 			s_Routines.Clear();
 			iTween.Clear();
-			m_fTime = 0;
+			s_fTime = 0;
 			Input.m_bMouseHeld = Input.m_bMouseWasHeld = false;
 			Input.m_KeysDown.Clear();
 			Application.m_bQuit = false;
@@ -122,7 +122,7 @@ namespace UnityEngine
 				s_Routines.Remove(routine);
 				return false;
 			}
-			return routine.m_Wait is WaitForSeconds ? m_fTime >= routine.m_fWakeTime :
+			return routine.m_Wait is WaitForSeconds ? s_fTime >= routine.m_fWakeTime :
 				routine.m_Wait is WWW www ? www.isDone :
 				routine.m_Wait is Coroutine coroutine ? coroutine.m_bDone : true;
 		}
@@ -156,7 +156,7 @@ namespace UnityEngine
 				}
 				routine.m_Wait = enumerator.Current;
 				if (routine.m_Wait is WaitForSeconds wait)
-					routine.m_fWakeTime = m_fTime + wait.m_fSeconds;
+					routine.m_fWakeTime = s_fTime + wait.m_fSeconds;
 				return;
 			}
 			routine.m_Handle.m_bDone = true;
