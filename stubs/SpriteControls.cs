@@ -44,7 +44,6 @@ public class UVAnimation
 public class PackedSprite : SpriteBase
 {
 	public UVAnimation[] animations = new UVAnimation[0];
-	public bool m_bPlaying;
 	UVAnimation m_CurAnim;
 
 	public void PlayAnim(string name)
@@ -65,12 +64,11 @@ public class PackedSprite : SpriteBase
 			return;
 		m_CurAnim = animations[index];
 		m_CurAnim.m_iFrame = Mathf.Max(0, System.Math.Min(frame, m_CurAnim.m_iFrameCount - 1));
-		m_bPlaying = true;
 	}
 
+	// Nothing plays here, so the shown frame stays as it is.
 	public void PauseAnim()
 	{
-		m_bPlaying = false;
 	}
 
 	public UVAnimation GetCurAnim()
@@ -98,8 +96,6 @@ public class UIListItemContainer : MonoBehaviour
 // Its items become its children.
 public class UIScrollList : MonoBehaviour
 {
-	public float m_fScrollPosition;
-
 	public void ClearList(bool destroy)
 	{
 		foreach (Transform item in transform)
@@ -111,9 +107,9 @@ public class UIScrollList : MonoBehaviour
 		}
 	}
 
+	// Nothing scrolls here.
 	public void ScrollListTo(float position)
 	{
-		m_fScrollPosition = position;
 	}
 
 	public void AddItem(UIListItemContainer item)

@@ -77,11 +77,6 @@ public class GameTests : IDisposable
 		return szLine.Substring(szLine.IndexOf('[') + 1, szLine.IndexOf(']') - szLine.IndexOf('[') - 1);
 	}
 
-	static object Field(Game game, string szName)
-	{
-		return typeof(Game).GetField(szName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game);
-	}
-
 	static void SetField(Game game, string szName, object value)
 	{
 		typeof(Game).GetField(szName, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, value);
