@@ -67,9 +67,9 @@ public class DTFlashAnimation : ScriptableObject
 				keyFrame.m_fTime = UnityBuiltins.parseFloat(values[iIndex++]);
 				if (iIndex < iNbValues)
 				{
-					// More than five values means a full transform record; anything left after it,
+					// Eight or more values means a full transform record; anything left after it,
 					// or after the time alone, is taken as event names.
-					if (iNbValues > 5)
+					if (iNbValues > 7)
 					{
 						keyFrame.m_szObjectName = values[iIndex++];
 						// "zzz_" is replaced first so its "z_" tail is not rewritten on its own.

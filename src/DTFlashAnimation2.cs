@@ -65,9 +65,9 @@ public class DTFlashAnimation2 : ScriptableObject
 				keyFrame.m_fTime = UnityBuiltins.parseFloat(values[iIndex++]);
 				if (iIndex < iNbValues)
 				{
-					// A full record needs eleven values after the time; fewer than that but more
-					// than five makes the parse go past the end of the array.
-					if (iNbValues > 5)
+					// A full record needs eleven values after the time; shorter segments hold only
+					// event names.
+					if (iNbValues > 11)
 					{
 						keyFrame.m_szObjectName = values[iIndex++];
 						keyFrame.m_fTransformX = UnityBuiltins.parseFloat(values[iIndex++]);

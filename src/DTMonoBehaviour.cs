@@ -104,30 +104,40 @@ public class DTMonoBehaviour : MonoBehaviour
 		// we queue those listeners because if
 		// we try to iterate and add or remove listeners at the same time
 		// we'll exit the foreach loop and crash
+		// A dispatch made from a listener leaves the queued changes to the outer one.
+		bool bWasDispatchingEvent = m_bDispatchingEvent;
 		m_bDispatchingEvent = true;
 		
 		// call all registered event listeners
 		UnityScript.Lang.Array listeners = m_EventListeners[evt.GetName()] as UnityScript.Lang.Array;
-		if (listeners != null)
+		try
 		{
-			// foreach compile that as an enumerator so we can't use it and rather
-			// do a for loop for that case (adding or removing an event listener 
-			// while dispatching event)
-			int i = 0;
-			// Count is reread each pass, so the loop follows the array if it changes length.
-			while (i < listeners.Count)
+			if (listeners != null)
 			{
-				DTMonoBehaviour listener = listeners[i] as DTMonoBehaviour;
-				// Every entry must be a DTMonoBehaviour; a listener that has been destroyed
-				// without being removed fails here.
-				listener.OnEvent(evt);
-				i++;
+				// foreach compile that as an enumerator so we can't use it and rather
+				// do a for loop for that case (adding or removing an event listener 
+				// while dispatching event)
+				int i = 0;
+				// Count is reread each pass, so the loop follows the array if it changes length.
+				while (i < listeners.Count)
+				{
+					DTMonoBehaviour listener = listeners[i] as DTMonoBehaviour;
+					// Every entry must be a DTMonoBehaviour; a listener that has been destroyed
+					// without being removed fails here.
+					listener.OnEvent(evt);
+					i++;
+				}
 			}
 		}
-		
-		// The flag is cleared before the pending lists are applied so the calls below change the
-		// listener arrays directly instead of queuing again.
-		m_bDispatchingEvent = false;
+		finally
+		{
+			// The flag is restored, even when a listener throws. The outermost dispatch clears it
+			// before the pending lists are applied, so the calls below change the listener arrays
+			// directly instead of queuing again.
+			m_bDispatchingEvent = bWasDispatchingEvent;
+		}
+		if (bWasDispatchingEvent)
+			return;
 		
 		// refresh the event listeners cached when in m_bDispatchingEvent
 		for (int i = 0; i < m_PendingAddEventListeners.Count; ++i)
@@ -389,8 +399,9 @@ public class DTMonoBehaviour : MonoBehaviour
 	public virtual void TryDestroyMaterial (Transform transform)
 	{
 		// if the renderer material was instanciated destroy it
-		if (transform.renderer.material.name.IndexOf("(Instance)") != -1)
-			UnityEngine.Object.Destroy(transform.renderer.material);
+		// (sharedMaterial, since reading material would instance it first)
+		if (transform.renderer.sharedMaterial.name.IndexOf("(Instance)") != -1)
+			UnityEngine.Object.Destroy(transform.renderer.sharedMaterial);
 	}
 	//-----------------------------------------------------------------
 	public virtual void TryDestroyMaterialRecursively (Transform transform)

@@ -388,6 +388,7 @@ public class Game : DTMonoBehaviour
       m_iSuccess = 0;
       m_bGameModeStarted = false;
       m_bGameModeEnded = false;
+      m_bTimerActive = false;
       m_bScorePosted = false;
       m_bScorePostedFacebook = false;
       m_bScorePostedTwitter = false;
@@ -967,7 +968,7 @@ public class Game : DTMonoBehaviour
   /// <summary>
   /// Picks a random target by simulating a random wheel setting. Operators have no precedence and
   /// are applied left to right from a start of 0. For example, 2 + 1 x 2 gives 0+2=2, 2+1=3, 3x2=6.
-  /// Only positive numbers change the running value.
+  /// Zero values leave the running value unchanged, as in OnAccept.
   /// </summary>
   public virtual void StartRound()
   {
@@ -990,7 +991,7 @@ public class Game : DTMonoBehaviour
         else if (wheelInfo.m_Operators.Length > 0)
           eOp1 = wheelInfo.m_Operators[Maths.RandomInt(wheelInfo.m_Operators.Length)];
 
-        if (value > 0)
+        if (value != 0)
           if (eOp1 == Operator.Add)
             fValue1 += value;
           else if (eOp1 == Operator.Subtract)
@@ -1015,7 +1016,7 @@ public class Game : DTMonoBehaviour
         else if (wheelInfo.m_Operators.Length > 0)
           eOp2 = wheelInfo.m_Operators[Maths.RandomInt(wheelInfo.m_Operators.Length)];
 
-        if (value > 0)
+        if (value != 0)
           if (eOp2 == Operator.Add)
             fValue2 += value;
           else if (eOp2 == Operator.Subtract)
@@ -1180,8 +1181,8 @@ public class Game : DTMonoBehaviour
               eCurrentOp = wheelInfo.m_Operators[selection];
             }
 
-              // Zero values leave the running result unchanged. Unlike StartRound, negative
-              // numbers do count here.
+              // Zero values leave the running result unchanged; negative numbers count, as in
+              // StartRound.
               if (value != 0)
                 if (eCurrentOp == Operator.Add)
                   fValueA += value;
@@ -3150,7 +3151,7 @@ public class Game : DTMonoBehaviour
     HideHint();
 
     // In the game menu the hint is only information. During a game, the next pending hint is
-    // shown, or play starts.
+    // shown, or play starts unless it has already, as when friends were asked for help.
     if (m_eMode != Mode.GameMenu)
     {
       if (m_GameModeInfo.m_SeriesB.Length > 0 && !m_PlayerInfo.m_bSeenDoubleBarrelHint)
@@ -3160,7 +3161,7 @@ public class Game : DTMonoBehaviour
         PlaySFXSound(m_OverlayButtonSound);
         ShowNoCalculatorHint();
       }
-      else
+      else if (!m_bHelpAskedFacebook)
         StartGame();
     }
   }
@@ -3204,8 +3205,8 @@ public class Game : DTMonoBehaviour
   }
 
   /// <summary>
-  /// A coroutine so the screenshot can be taken before the JPEG encoding. It needs a game in
-  /// progress, no spin, and no help already asked this round.
+  /// A coroutine so the screenshot is taken once the frame is drawn, before the JPEG encoding. It
+  /// needs a game in progress, no spin, and no help already asked this round.
   /// </summary>
   public virtual IEnumerator DoAskFriends()
   {
@@ -3226,6 +3227,7 @@ public class Game : DTMonoBehaviour
         int iWidth = (int)(vMax.x - vMin.x);
         int iHeight = (int)(vMax.y - vMin.y);
         Texture2D tex = new Texture2D(iWidth, iHeight, TextureFormat.RGB24, false);
+        yield return new WaitForEndOfFrame();
         tex.ReadPixels(new Rect(vMin.x, vMin.y, iWidth, iHeight), 0, 0, false);
         yield return null;
         // Encodes at quality 75, then destroys the texture, since only the bytes are uploaded.

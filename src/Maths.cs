@@ -124,8 +124,8 @@ public class Maths
 	//-----------------------------------------------------------------
 	public static int RandomInt (int iRange)
 	{
-		// Returns 0 to iRange - 1; Random.value can be exactly 1, which would give iRange itself.
-		return Mathf.FloorToInt(UnityEngine.Random.value * iRange);
+		// Returns 0 to iRange - 1; the int range leaves out its upper bound.
+		return UnityEngine.Random.Range(0, iRange);
 	}
 	//-----------------------------------------------------------------
 	public static float Clamp (float fNumber, float fMin, float fMax)

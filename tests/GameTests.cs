@@ -13,17 +13,21 @@ public class GameTests : IDisposable
 	HighscoreServer m_Server = new HighscoreServer();
 	StringWriter m_Out = new StringWriter();
 	TextWriter m_OldOut = Console.Out;
+	StringWriter m_Err = new StringWriter();
+	TextWriter m_OldErr = Console.Error;
 	Scene m_Scene;
 	Player m_Player;
 
 	public GameTests()
 	{
 		Console.SetOut(m_Out);
+		Console.SetError(m_Err);
 	}
 
 	public void Dispose()
 	{
 		Console.SetOut(m_OldOut);
+		Console.SetError(m_OldErr);
 		m_Server.Dispose();
 	}
 
@@ -168,6 +172,15 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
+	public void NormalRoundTargetCountsNegativeWheelValues()
+	{
+		Start(true, null, game => game.m_GameModeInfos[0] = new GameModeInfo { m_szName = "Beginner", m_SeriesA = new[] { new WheelInfo { m_Numbers = new[] { -4 } } } });
+		string szShown = Play(1, 0);
+		Assert.Equal("-4", Line(szShown, "Value"));
+		Assert.Equal("1", Line(Do("accept"), "Score"));
+	}
+
+	[Fact]
 	public void TwoBarrelRoundCombinesTheBarrelsWithTheCentralOperator()
 	{
 		Start();
@@ -308,7 +321,10 @@ public class GameTests : IDisposable
 		Assert.Null(m_Scene.m_Game.m_HSController.m_www);
 
 		Do("type Kim", "press OnHighscoresPostScore");
-		Assert.Equal("Score posted!", Line(WaitForServer(), "ResultMessage"));
+		// The local server may answer within the press's frames, and the form then gives way to
+		// the board, so the message is read from its text.
+		WaitForServer();
+		Assert.Equal("Score posted!", m_Scene.m_Game.m_HighscoreSubmitResultMessage.Text);
 		szShown = Do("wait 1.5");
 		Assert.Equal("Daily Best", Line(WaitForServer(), "TimeLabel"));
 		Assert.Equal("Kim", Line(m_Player.Show(), "Name"));
@@ -333,6 +349,7 @@ public class GameTests : IDisposable
 		Do("press OnHighscoresOK", "turn Mode -1", "accept", "press OnAskFriends");
 		szShown = m_Player.Show();
 		Assert.Matches("Posted image: [0-9]+ bytes, starting FF-D8-FF", m_Out.ToString());
+		Assert.DoesNotContain("the screen was read", m_Err.ToString());
 		Assert.Contains("Desired value: " + Line(szShown, "Value"), m_Out.ToString());
 		Assert.Equal("Asked", Line(szShown, "AskFriendsCheck"));
 		Assert.Equal("You've Asked For Help", Line(szShown, "Title"));

@@ -134,7 +134,7 @@ public class LibraryTests
 		DTFlashAnimation anim = (DTFlashAnimation)ScriptableObject.CreateInstance(typeof(DTFlashAnimation));
 		Array data = new Array();
 		data.Add(2.5f);
-		data.Add("0,z_arm,1,2,45,1,2,0.5|1|1.5,hit,step");
+		data.Add("0,z_arm,1,2,45,1,2,0.5|1|1.5,hit,step|2,a,b,c,d,e");
 		data.Add("0.5,zzz_leg,3,4,0,1,1,1,land");
 		anim.LoadData(data);
 
@@ -150,6 +150,8 @@ public class LibraryTests
 		Assert.Equal(string.Empty, timeOnly.m_szObjectName);
 		DTFlashAnimationKeyFrame events = (DTFlashAnimationKeyFrame)track.m_KeyFrames[2];
 		Assert.Equal("hit,step", events.m_Events.ToString());
+		// Fewer than eight values hold no record, only events.
+		Assert.Equal("a,b,c,d,e", ((DTFlashAnimationKeyFrame)track.m_KeyFrames[3]).m_Events.ToString());
 		DTFlashAnimationKeyFrame leg = (DTFlashAnimationKeyFrame)((DTFlashAnimationTrack)anim.m_Tracks[1]).m_KeyFrames[0];
 		Assert.Equal("zombie_leg", leg.m_szObjectName);
 		Assert.Equal("land", leg.m_Events.ToString());
@@ -171,7 +173,7 @@ public class LibraryTests
 		DTFlashAnimation2 anim = (DTFlashAnimation2)ScriptableObject.CreateInstance(typeof(DTFlashAnimation2));
 		Array data = new Array();
 		data.Add(3f);
-		data.Add("0,z_head,5,6,1,2,90,1,1,0.75,0.5,2,blink|2");
+		data.Add("0,z_head,5,6,1,2,90,1,1,0.75,0.5,2,blink|2|3,a,b,c,d,e");
 		anim.LoadData(data);
 
 		DTFlashAnimationTrack2 track = (DTFlashAnimationTrack2)anim.m_Tracks[0];
@@ -181,6 +183,8 @@ public class LibraryTests
 		Assert.True(frame.m_bTween);
 		Assert.Equal("blink", frame.m_Events.ToString());
 		Assert.Null(((DTFlashAnimationKeyFrame2)track.m_KeyFrames[1]).m_Events);
+		// Fewer than twelve values hold no record, only events.
+		Assert.Equal("a,b,c,d,e", ((DTFlashAnimationKeyFrame2)track.m_KeyFrames[2]).m_Events.ToString());
 
 		Array again = new Array();
 		again.Add(1f);

@@ -25,9 +25,10 @@ namespace UnityEngine
 		static List<Routine> s_Routines = new List<Routine>();
 		static Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
 		static float s_fTime;
+		internal static bool m_bDrawing;
 
 		// Awake for components added since the last frame, then Start, then Update on active
-		// behaviours, then coroutines and tweens.
+		// behaviours, then coroutines and tweens; coroutines waiting for the end of the frame last.
 		public static void RunFrame(float fDeltaTime)
 		{
 			Time.deltaTime = fDeltaTime;
@@ -63,6 +64,12 @@ namespace UnityEngine
 					Advance(routine);
 
 			iTween.Step(fDeltaTime);
+
+			m_bDrawing = true;
+			foreach (Routine routine in s_Routines.ToArray())
+				if (s_Routines.Contains(routine) && routine.m_Wait is WaitForEndOfFrame && IsReady(routine))
+					Advance(routine);
+			m_bDrawing = false;
 
 			Input.m_bMouseWasHeld = Input.m_bMouseHeld;
 			Input.m_KeysDown.Clear();
@@ -114,7 +121,8 @@ namespace UnityEngine
 			s_Routines.RemoveAll(routine => routine.m_Owner == owner && routine.m_szName == szName);
 		}
 
-		// null waits a frame; WaitForSeconds, a web request or another coroutine wait until done.
+		// null waits a frame; WaitForSeconds, a web request or another coroutine wait until done;
+		// WaitForEndOfFrame waits for the frame's end.
 		static bool IsReady(Routine routine)
 		{
 			if (!routine.m_Owner)
@@ -124,6 +132,7 @@ namespace UnityEngine
 			}
 			return routine.m_Wait is WaitForSeconds ? s_fTime >= routine.m_fWakeTime :
 				routine.m_Wait is WWW www ? www.isDone :
+				routine.m_Wait is WaitForEndOfFrame ? m_bDrawing :
 				routine.m_Wait is Coroutine coroutine ? coroutine.m_bDone : true;
 		}
 

@@ -191,6 +191,10 @@ namespace UnityEngine
 		internal bool m_bDone;
 	}
 
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal float m_fSeconds;

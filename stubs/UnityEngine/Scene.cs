@@ -125,17 +125,18 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public Material sharedMaterial;
+		public Material sharedMaterial = new Material(null);
 		Material m_Material;
 
-		// The first read gives this renderer its own copy, named as the engine names it.
+		// The first read gives this renderer its own copy, named as the engine names it, which is
+		// then its shared material too.
 		public Material material
 		{
 			get
 			{
 				if (!m_Material)
 				{
-					m_Material = new Material(sharedMaterial);
+					m_Material = sharedMaterial = new Material(sharedMaterial);
 					m_Material.name += " (Instance)";
 				}
 				return m_Material;
@@ -165,8 +166,11 @@ namespace UnityEngine
 			m_Pixels = new Color[width * height];
 		}
 
+		// As in the engine, the screen can be read only at the end of a frame, once it is drawn.
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
 		{
+			if (!Host.m_bDrawing)
+				Debug.Log("Error: the screen was read outside the end of a frame.");
 		}
 
 		public Color[] GetPixels()
