@@ -31,12 +31,7 @@ public class DTFlashAnimation : ScriptableObject
 			track = m_Tracks[i] as DTFlashAnimationTrack;
 			for (j = 0; j < track.m_KeyFrames.length; j++)
 			{
-				object oKeyFrame = track.m_KeyFrames[j];
-				if (!(oKeyFrame is DTFlashAnimationKeyFrame))
-				{
-					oKeyFrame = Boo.Lang.Runtime.RuntimeServices.Coerce(oKeyFrame, typeof(DTFlashAnimationKeyFrame));
-				}
-				keyFrame = (DTFlashAnimationKeyFrame)oKeyFrame;
+				keyFrame = (DTFlashAnimationKeyFrame)track.m_KeyFrames[j];
 				UnityEngine.Object.Destroy(keyFrame);
 			}
 			UnityEngine.Object.Destroy(track);
@@ -45,16 +40,11 @@ public class DTFlashAnimation : ScriptableObject
 
 		// Entry 0 is the duration; each later entry is one track string with keyframes split by
 		// '|' and values by ','.
-		m_fDuration = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(trackDatas[0]);
+		m_fDuration = Convert.ToSingle(trackDatas[0]);
 		for (i = 1; i < trackDatas.length; i++)
 		{
 			track = (DTFlashAnimationTrack)ScriptableObject.CreateInstance(typeof(DTFlashAnimationTrack));
-			object oTrackData = trackDatas[i];
-			if (!(oTrackData is string))
-			{
-				oTrackData = Boo.Lang.Runtime.RuntimeServices.Coerce(oTrackData, typeof(string));
-			}
-			string szTrackData = (string)oTrackData;
+			string szTrackData = (string)trackDatas[i];
 			string[] keyFrameDatas = szTrackData.Split('|');
 			for (j = 0; j < keyFrameDatas.Length; j++)
 			{

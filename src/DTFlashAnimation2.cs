@@ -31,30 +31,20 @@ public class DTFlashAnimation2 : ScriptableObject
 			track = m_Tracks[i] as DTFlashAnimationTrack2;
 			for (j = 0; j < track.m_KeyFrames.length; j++)
 			{
-				object oKeyFrame = track.m_KeyFrames[j];
-				if (!(oKeyFrame is DTFlashAnimationKeyFrame2))
-				{
-					oKeyFrame = Boo.Lang.Runtime.RuntimeServices.Coerce(oKeyFrame, typeof(DTFlashAnimationKeyFrame2));
-				}
-				keyFrame = (DTFlashAnimationKeyFrame2)oKeyFrame;
+				keyFrame = (DTFlashAnimationKeyFrame2)track.m_KeyFrames[j];
 				UnityEngine.Object.Destroy(keyFrame);
 			}
 			UnityEngine.Object.Destroy(track);
 		}
 		m_Tracks.Clear();
 
-		m_fDuration = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(trackDatas[0]);
+		m_fDuration = Convert.ToSingle(trackDatas[0]);
 		for (i = 1; i < trackDatas.length; i++)
 		{
 			// Previous tracks and keyframes are destroyed above, so outside references to them go
 			// stale.
 			track = (DTFlashAnimationTrack2)ScriptableObject.CreateInstance(typeof(DTFlashAnimationTrack2));
-			object oTrackData = trackDatas[i];
-			if (!(oTrackData is string))
-			{
-				oTrackData = Boo.Lang.Runtime.RuntimeServices.Coerce(oTrackData, typeof(string));
-			}
-			string szTrackData = (string)oTrackData;
+			string szTrackData = (string)trackDatas[i];
 			string[] keyFrameDatas = szTrackData.Split('|');
 			for (j = 0; j < keyFrameDatas.Length; j++)
 			{

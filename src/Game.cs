@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using System.Collections;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
@@ -491,10 +489,7 @@ public class Game : DTMonoBehaviour
         // equal.
         for (int ii = 0 ; ii < m_Series.length ; ++ii)
         {
-          object item;
-          float[] values = (item = m_Series[ii]) as float[];
-          if (!(item is float[]))
-            values = (float[])Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(float[]));
+          float[] values = (float[])m_Series[ii];
           float value = values[5];
           if (Mathf.Abs(value) >= 999 || value - Mathf.RoundToInt(value) != 0)
           {
@@ -526,7 +521,7 @@ public class Game : DTMonoBehaviour
     if (!IsCasualMode())
     {
       Array localScores = GetLocalScores((int)m_eGameMode, m_iDifficulty);
-      int iBestScore = RuntimeServices.UnboxInt32(localScores.length <= 0 ? 0 : localScores[0]);
+      int iBestScore = localScores.length <= 0 ? 0 : (int)localScores[0];
 
       GetSpriteText(m_GamePanel.m_CurrentScorePanel, "Text").Text = string.Empty + m_iSuccess;
       GetSpriteText(m_GamePanel.m_BestScorePanel, "Text").Text = string.Empty + Mathf.Max(iBestScore, m_iSuccess);
@@ -645,7 +640,7 @@ public class Game : DTMonoBehaviour
     else if (eMode == HighscoreMode.Submit)
     {
       Array localScores = GetLocalScores((int)m_eGameMode, m_iDifficulty);
-      int iBestScore = RuntimeServices.UnboxInt32(localScores.length <= 0 ? 0 : localScores[0]);
+      int iBestScore = localScores.length <= 0 ? 0 : (int)localScores[0];
 
       // "answer" is plural only above one. For example, 1 gives "1 answer" and 3 gives "3
       // answers".
@@ -766,10 +761,7 @@ public class Game : DTMonoBehaviour
         wheelInfo.m_ValuesText = new string[10];
         for (int jj = 0 ; jj < 10 ; ++jj)
         {
-          object item;
-          float[] values = (item = m_Series[jj]) as float[];
-          if (!(item is float[]))
-            values = (float[])Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(float[]));
+          float[] values = (float[])m_Series[jj];
 
           // Series terms are always integers, because AddSeries rejects any non-integer term, so
           // the cast loses nothing.
@@ -934,10 +926,7 @@ public class Game : DTMonoBehaviour
       m_SeriesWheelInfo.m_ValuesText = new string[10];
       for (int jj = 0 ; jj < 10 ; ++jj)
       {
-        object item;
-        float[] values = (item = m_Series[jj]) as float[];
-        if (!(item is float[]))
-          values = (float[])Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(float[]));
+        float[] values = (float[])m_Series[jj];
         // Term 5 of each of the ten series becomes a choice on the answer wheel. UpdateSpin later
         // rejects sets with duplicate answers.
         float value = values[5];
@@ -1842,50 +1831,35 @@ public class Game : DTMonoBehaviour
 
     int iTextSizeOffset = 1;
     float fDynamicTextSizeMultiplier = 0.1f;
-    object item;
-    wheelText = (item = wheelTexts[GetLoopingSelection(iSelection - 2, 10)]) as Transform;
-    if (!(item is Transform))
-      wheelText = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
+    wheelText = (Transform)wheelTexts[GetLoopingSelection(iSelection - 2, 10)];
     szText = texts[GetLoopingSelection(iSelection - 2, texts.Length)];
     GetSpriteText(wheelText.gameObject, "Text").Text = szText;
 
     if (bDynamicTextSize)
       GetSpriteText(wheelText.gameObject, "Text").SetCharacterSize(0.7f - Mathf.Max(szText.Length - iTextSizeOffset, 0) * fDynamicTextSizeMultiplier);
 
-    object item2;
-    wheelText = (item2 = wheelTexts[GetLoopingSelection(iSelection - 1, 10)]) as Transform;
-    if (!(item2 is Transform))
-      wheelText = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item2, typeof(Transform));
+    wheelText = (Transform)wheelTexts[GetLoopingSelection(iSelection - 1, 10)];
     szText = texts[GetLoopingSelection(iSelection - 1, texts.Length)];
     GetSpriteText(wheelText.gameObject, "Text").Text = szText;
 
     if (bDynamicTextSize)
       GetSpriteText(wheelText.gameObject, "Text").SetCharacterSize(0.7f - Mathf.Max(szText.Length - iTextSizeOffset, 0) * fDynamicTextSizeMultiplier);
 
-    object item3;
-    wheelText = (item3 = wheelTexts[GetLoopingSelection(iSelection, 10)]) as Transform;
-    if (!(item3 is Transform))
-      wheelText = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item3, typeof(Transform));
+    wheelText = (Transform)wheelTexts[GetLoopingSelection(iSelection, 10)];
     szText = texts[GetLoopingSelection(iSelection, texts.Length)];
     GetSpriteText(wheelText.gameObject, "Text").Text = szText;
 
     if (bDynamicTextSize)
       GetSpriteText(wheelText.gameObject, "Text").SetCharacterSize(0.7f - Mathf.Max(szText.Length - iTextSizeOffset, 0) * fDynamicTextSizeMultiplier);
 
-    object item4;
-    wheelText = (item4 = wheelTexts[GetLoopingSelection(iSelection + 1, 10)]) as Transform;
-    if (!(item4 is Transform))
-      wheelText = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item4, typeof(Transform));
+    wheelText = (Transform)wheelTexts[GetLoopingSelection(iSelection + 1, 10)];
     szText = texts[GetLoopingSelection(iSelection + 1, texts.Length)];
     GetSpriteText(wheelText.gameObject, "Text").Text = szText;
 
     if (bDynamicTextSize)
       GetSpriteText(wheelText.gameObject, "Text").SetCharacterSize(0.7f - Mathf.Max(szText.Length - iTextSizeOffset, 0) * fDynamicTextSizeMultiplier);
 
-    object item5;
-    wheelText = (item5 = wheelTexts[GetLoopingSelection(iSelection + 2, 10)]) as Transform;
-    if (!(item5 is Transform))
-      wheelText = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item5, typeof(Transform));
+    wheelText = (Transform)wheelTexts[GetLoopingSelection(iSelection + 2, 10)];
     szText = texts[GetLoopingSelection(iSelection + 2, texts.Length)];
     GetSpriteText(wheelText.gameObject, "Text").Text = szText;
 
@@ -1901,28 +1875,23 @@ public class Game : DTMonoBehaviour
     Transform   wheelIcon = null;
     int     iIcon;
 
-    object item;
-    wheelIcon = (item = wheelIcons[GetLoopingSelection(iSelection - 2, 10)]) is Transform ? (Transform)item : (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
+    wheelIcon = (Transform)wheelIcons[GetLoopingSelection(iSelection - 2, 10)];
     iIcon = icons[GetLoopingSelection(iSelection - 2, icons.Length)];
     SetSpriteFrame(GetPackedSprite(wheelIcon.gameObject, "Icon").gameObject, iIcon);
 
-    object item2;
-    wheelIcon = (item2 = wheelIcons[GetLoopingSelection(iSelection - 1, 10)]) is Transform ? (Transform)item2 : (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item2, typeof(Transform));
+    wheelIcon = (Transform)wheelIcons[GetLoopingSelection(iSelection - 1, 10)];
     iIcon = icons[GetLoopingSelection(iSelection - 1, icons.Length)];
     SetSpriteFrame(GetPackedSprite(wheelIcon.gameObject, "Icon").gameObject, iIcon);
 
-    object item3;
-    wheelIcon = (item3 = wheelIcons[GetLoopingSelection(iSelection, 10)]) is Transform ? (Transform)item3 : (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item3, typeof(Transform));
+    wheelIcon = (Transform)wheelIcons[GetLoopingSelection(iSelection, 10)];
     iIcon = icons[GetLoopingSelection(iSelection, icons.Length)];
     SetSpriteFrame(GetPackedSprite(wheelIcon.gameObject, "Icon").gameObject, iIcon);
 
-    object item4;
-    wheelIcon = (item4 = wheelIcons[GetLoopingSelection(iSelection + 1, 10)]) is Transform ? (Transform)item4 : (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item4, typeof(Transform));
+    wheelIcon = (Transform)wheelIcons[GetLoopingSelection(iSelection + 1, 10)];
     iIcon = icons[GetLoopingSelection(iSelection + 1, icons.Length)];
     SetSpriteFrame(GetPackedSprite(wheelIcon.gameObject, "Icon").gameObject, iIcon);
 
-    object item5;
-    wheelIcon = (item5 = wheelIcons[GetLoopingSelection(iSelection + 2, 10)]) is Transform ? (Transform)item5 : (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(item5, typeof(Transform));
+    wheelIcon = (Transform)wheelIcons[GetLoopingSelection(iSelection + 2, 10)];
     iIcon = icons[GetLoopingSelection(iSelection + 2, icons.Length)];
     SetSpriteFrame(GetPackedSprite(wheelIcon.gameObject, "Icon").gameObject, iIcon);
   }
@@ -2236,10 +2205,7 @@ public class Game : DTMonoBehaviour
         {
           for (int ii = 0 ; ii < m_Series.length ; ++ii)
           {
-            object item;
-            float[] values = (item = m_Series[ii]) as float[];
-            if (!(item is float[]))
-              values = (float[])Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(float[]));
+            float[] values = (float[])m_Series[ii];
             float value = values[5];
             if (Mathf.Abs(value) >= 999 || value - Mathf.RoundToInt(value) != 0)
             {
@@ -2260,14 +2226,8 @@ public class Game : DTMonoBehaviour
             for (int ii = 0 ; ii < m_Series.length ; ++ii)
               for (int jj = 0 ; jj < m_Series.length ; ++jj)
               {
-                object item;
-                float[] values1 = (item = m_Series[ii]) as float[];
-                if (!(item is float[]))
-                  values1 = (float[])Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(float[]));
-                object item2;
-                float[] values2 = (item2 = m_Series[jj]) as float[];
-                if (!(item2 is float[]))
-                  values2 = (float[])Boo.Lang.Runtime.RuntimeServices.Coerce(item2, typeof(float[]));
+                float[] values1 = (float[])m_Series[ii];
+                float[] values2 = (float[])m_Series[jj];
                 if (ii != jj && values1[5] == values2[5])
                 {
                   m_bNumbersValid = false;
@@ -2330,10 +2290,7 @@ public class Game : DTMonoBehaviour
       Array series = GetSeriesArray();
       Array seriesInfo = GetSeriesInfo();
       int selection = Maths.RandomInt(series.length);
-      object item;
-      m_FinalSeries = (item = series[selection]) as float[];
-      if (!(item is float[]))
-        m_FinalSeries = (float[])Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(float[]));
+      m_FinalSeries = (float[])series[selection];
       print(seriesInfo[selection]);
 
       for (int ii = 0 ; ii < 5 ; ++ii)
@@ -2697,12 +2654,12 @@ public class Game : DTMonoBehaviour
   }
 
   /// <summary>
-  /// Uses the runtime equality operator because the list holds boxed numbers.
+  /// The list holds the results as boxed floats.
   /// </summary>
   public virtual bool IsResultAlreadyInList(float fResult, Array results)
   {
     for (int ii = 0 ; ii < results.length ; ++ii)
-      if (RuntimeServices.EqualityOperator(fResult, results[ii]))
+      if (fResult == (float)results[ii])
         return true;
 
     return false;
