@@ -158,8 +158,8 @@ public class Game : DTMonoBehaviour
   private float     m_fTargetCamPosY;
   private float     m_fTargetCamPosZ;
   private bool      m_bPostingOnFacebook;
-  private float     m_fButtinHintTimer;
-  private bool      m_bButtinHintOn;
+  private float     m_fButtonHintTimer;
+  private bool      m_bButtonHintOn;
 
   /// <summary>
   /// Runs before Start, so the player's saved options and tutorial flags are loaded before Start
@@ -227,8 +227,8 @@ public class Game : DTMonoBehaviour
     {
       // Starting the timer at ButtonHintDuration makes UpdateGame flash the ButtonHint object
       // until the timer reaches zero. The flag is saved so the hint appears only once per player.
-      m_fButtinHintTimer = Game.ButtonHintDuration;
-      m_bButtinHintOn = false;
+      m_fButtonHintTimer = Game.ButtonHintDuration;
+      m_bButtonHintOn = false;
 
       m_PlayerInfo.m_bSeenAcceptButtonHint = true;
       SavePlayerInfo();
@@ -462,7 +462,7 @@ public class Game : DTMonoBehaviour
       m_GamePanel.transform.Find("SyncFacebook").gameObject.SetActiveRecursively(false);
     }
 
-    m_fButtinHintTimer = 0;
+    m_fButtonHintTimer = 0;
   }
 
   /// <summary>
@@ -1445,8 +1445,8 @@ public class Game : DTMonoBehaviour
       
       if (!m_PlayerInfo.m_bSeenBackButtonHint)
       {
-        m_fButtinHintTimer = Game.ButtonHintDuration;
-        m_bButtinHintOn = false;
+        m_fButtonHintTimer = Game.ButtonHintDuration;
+        m_bButtonHintOn = false;
 
         m_PlayerInfo.m_bSeenBackButtonHint = true;
         SavePlayerInfo();
@@ -1456,8 +1456,8 @@ public class Game : DTMonoBehaviour
     {
       if (!m_PlayerInfo.m_bSeenBackButtonHint)
       {
-        m_fButtinHintTimer = Game.ButtonHintDuration;
-        m_bButtinHintOn = false;
+        m_fButtonHintTimer = Game.ButtonHintDuration;
+        m_bButtonHintOn = false;
 
         m_PlayerInfo.m_bSeenBackButtonHint = true;
         SavePlayerInfo();
@@ -1955,15 +1955,15 @@ public class Game : DTMonoBehaviour
       m_WheelSound.volume = Mathf.MoveTowards(m_WheelSound.volume, m_bHasMovedWheel ? 1.0f : 0.0f, 5.0f * Time.deltaTime);
 
     // Tutorial
-    if (m_fButtinHintTimer > 0)
+    if (m_fButtonHintTimer > 0)
     {
-      bool bWasOn = m_bButtinHintOn;
-      m_fButtinHintTimer = Mathf.Max(m_fButtinHintTimer - Time.deltaTime, 0.0f);
+      bool bWasOn = m_bButtonHintOn;
+      m_fButtonHintTimer = Mathf.Max(m_fButtonHintTimer - Time.deltaTime, 0.0f);
       // The hint toggles every ButtonHintFlashDuration. For example, 2.9 s / 0.25 = 11.6, which
       // rounds up to 12, an even number, so the hint is off.
-      m_bButtinHintOn = (Mathf.CeilToInt(m_fButtinHintTimer / Game.ButtonHintFlashDuration) % 2 != 0);
-      if (m_bButtinHintOn != bWasOn)
-        m_GamePanel.transform.Find("ButtonHint").gameObject.SetActiveRecursively(m_bButtinHintOn);
+      m_bButtonHintOn = (Mathf.CeilToInt(m_fButtonHintTimer / Game.ButtonHintFlashDuration) % 2 != 0);
+      if (m_bButtonHintOn != bWasOn)
+        m_GamePanel.transform.Find("ButtonHint").gameObject.SetActiveRecursively(m_bButtonHintOn);
     }
   }
 

@@ -318,11 +318,11 @@ public class PlayerPrefsX : MonoBehaviour {
 				for (i = 0; i < array.length - 1; i++) {
 					// Each item must be a bool or the cast throws and the method returns false.
 					// Saved as 1 or 0.
-					var iBool = (bool) array[i];
-					stringBuilder.Append(iBool ? 1 : 0).Append("|");
+					var bBool = (bool) array[i];
+					stringBuilder.Append(bBool ? 1 : 0).Append("|");
 				}
-				var iBoolAppended = (bool) array[i];
-				stringBuilder.Append(iBoolAppended ? 1 : 0);
+				var bBoolAppended = (bool) array[i];
+				stringBuilder.Append(bBoolAppended ? 1 : 0);
 				PlayerPrefs.SetString(key, stringBuilder.ToString());
 			}
 			else {
@@ -385,10 +385,10 @@ public class PlayerPrefsX : MonoBehaviour {
 	/// <param name="key">Key.</param>
 	public static UnityScript.Lang.Array GetStrings(string key) {
 		if (PlayerPrefs.HasKey(key)) {
-			var intStrings = PlayerPrefs.GetString(key).Split('|');
+			var strings = PlayerPrefs.GetString(key).Split('|');
 			var array = new UnityScript.Lang.Array();
-			for (var i = 0; i < intStrings.Length; i++) {
-				array.Add(intStrings[i]);
+			for (var i = 0; i < strings.Length; i++) {
+				array.Add(strings[i]);
 			}
 			return array;
 		}

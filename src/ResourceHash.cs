@@ -50,8 +50,8 @@ public class ResourceHash
 	{
 		if (m_TextureHash.ContainsKey(texture))
 		{
-			int iMatCount = (int)m_TextureHash[texture];
-			m_TextureHash[texture] = iMatCount + 1;
+			int iTexCount = (int)m_TextureHash[texture];
+			m_TextureHash[texture] = iTexCount + 1;
 		}
 		else
 		{
@@ -63,8 +63,8 @@ public class ResourceHash
 	{
 		if (m_TextureHash.ContainsKey(texture))
 		{
-			int iMatCount = (int)m_TextureHash[texture];
-			m_TextureHash[texture] = iMatCount - 1;
+			int iTexCount = (int)m_TextureHash[texture];
+			m_TextureHash[texture] = iTexCount - 1;
 		}
 	}
 	//-----------------------------------------------------------------
