@@ -119,7 +119,7 @@ public class Game : DTMonoBehaviour
   private int       m_iSuccess;
 
   private int       m_iHighscoreDifficulty;
-  private int       m_iHighscoreMode = 1;
+  private int       m_iHighscoreMode = (int)GameMode.NormalChallenge;
   private int       m_iHighscoreTime = -1;
   private HighscoreMode m_eHighscoreMode;
 
@@ -540,10 +540,9 @@ public class Game : DTMonoBehaviour
     m_HighscoresPanel.transform.Find("HighscoresBoard").gameObject.SetActiveRecursively(m_eHighscoreMode != HighscoreMode.Hidden && m_eHighscoreMode != HighscoreMode.Submit);
     m_HighscoresPanel.transform.Find("SubmitForm").gameObject.SetActiveRecursively(m_eHighscoreMode == HighscoreMode.Submit);
 
-    // m_iHighscoreMode 1 (Normal) has the long difficulty menu; Inverted and Series use the
-    // shorter one.
-    m_HighscoreMenuDifficulty.SetActiveRecursively(m_eHighscoreMode == HighscoreMode.MenuDifficulty && m_iHighscoreMode == 1);
-    m_HighscoreMenuDifficultySimple.SetActiveRecursively(m_eHighscoreMode == HighscoreMode.MenuDifficulty && m_iHighscoreMode != 1);
+    // Normal mode has the long difficulty menu; Inverted and Series use the shorter one.
+    m_HighscoreMenuDifficulty.SetActiveRecursively(m_eHighscoreMode == HighscoreMode.MenuDifficulty && m_iHighscoreMode == (int)GameMode.NormalChallenge);
+    m_HighscoreMenuDifficultySimple.SetActiveRecursively(m_eHighscoreMode == HighscoreMode.MenuDifficulty && m_iHighscoreMode != (int)GameMode.NormalChallenge);
     m_HighscoreMenuMode.SetActiveRecursively(m_eHighscoreMode == HighscoreMode.MenuMode);
     m_HighscoreMenuTime.SetActiveRecursively(m_eHighscoreMode == HighscoreMode.MenuTime);
 
@@ -588,7 +587,7 @@ public class Game : DTMonoBehaviour
           // The reply is a "~"-separated list of name and score pairs. For example "ann~12~bob~9"
           // gives 2 rows. A trailing odd element is ignored by the Length / 2 bound, and a reply
           // with at most one element counts as no scores.
-          string[] datas = szHighscores.Split ("~"[0]);
+          string[] datas = szHighscores.Split ('~');
           if (datas.Length > 1)
           {
             m_HighscoreBoardMessage.Text = string.Empty;
@@ -2103,10 +2102,10 @@ public class Game : DTMonoBehaviour
 
     // Menu entries 2 and 3 are the music and sound toggles. Their texts and icons must stay at
     // these indices.
-    m_MenuTexts[2] = m_PlayerInfo.m_bMusic ? "Music: On" : "Music: Off";
-    m_MenuTexts[3] = m_PlayerInfo.m_bSound ? "Sounds: On" : "Sounds: Off";
-    m_MenuIcons[2] = m_PlayerInfo.m_bMusic ? 16 : 17;
-    m_MenuIcons[3] = m_PlayerInfo.m_bSound ? 21 : 22;
+    m_MenuTexts[(int)MainMenu.ToggleMusic] = m_PlayerInfo.m_bMusic ? "Music: On" : "Music: Off";
+    m_MenuTexts[(int)MainMenu.ToggleSounds] = m_PlayerInfo.m_bSound ? "Sounds: On" : "Sounds: Off";
+    m_MenuIcons[(int)MainMenu.ToggleMusic] = m_PlayerInfo.m_bMusic ? 16 : 17;
+    m_MenuIcons[(int)MainMenu.ToggleSounds] = m_PlayerInfo.m_bSound ? 21 : 22;
   }
 
   public virtual void SavePlayerInfo()
@@ -2769,21 +2768,21 @@ public class Game : DTMonoBehaviour
   public virtual void OnHighscoresModeNormal()
   {
     PlaySFXSound(m_OverlayButtonSound);
-    m_iHighscoreMode = 1;
+    m_iHighscoreMode = (int)GameMode.NormalChallenge;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
   public virtual void OnHighscoresModeInverted()
   {
     PlaySFXSound(m_OverlayButtonSound);
-    m_iHighscoreMode = 3;
+    m_iHighscoreMode = (int)GameMode.InvertedChallenge;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
   public virtual void OnHighscoresModeSeries()
   {
     PlaySFXSound(m_OverlayButtonSound);
-    m_iHighscoreMode = 5;
+    m_iHighscoreMode = (int)GameMode.SeriesChallenge;
     StartCoroutine_Auto(SetHighscoreMode(HighscoreMode.Highscores));
   }
 
@@ -2970,7 +2969,7 @@ public class Game : DTMonoBehaviour
   public virtual Array GetLocalScores(int iMode, int iDifficulty)
   {
     Array scores = null;
-    if (iMode == 1)
+    if (iMode == (int)GameMode.NormalChallenge)
     {
       if (iDifficulty == 0) scores = m_PlayerInfo.m_Normal0Scores;
       else if (iDifficulty == 1) scores = m_PlayerInfo.m_Normal1Scores;
@@ -2983,7 +2982,7 @@ public class Game : DTMonoBehaviour
       else if (iDifficulty == 8) scores = m_PlayerInfo.m_Normal8Scores;
       else if (iDifficulty == 9) scores = m_PlayerInfo.m_Normal9Scores;
     }
-    else if (iMode == 3)
+    else if (iMode == (int)GameMode.InvertedChallenge)
     {
       if (iDifficulty == 0) scores = m_PlayerInfo.m_Inverted0Scores;
       else if (iDifficulty == 1) scores = m_PlayerInfo.m_Inverted1Scores;
@@ -2996,7 +2995,7 @@ public class Game : DTMonoBehaviour
       else if (iDifficulty == 8) scores = m_PlayerInfo.m_Inverted8Scores;
       else if (iDifficulty == 9) scores = m_PlayerInfo.m_Inverted9Scores;
     }
-    else if (iMode == 5)
+    else if (iMode == (int)GameMode.SeriesChallenge)
     {
       if (iDifficulty == 0) scores = m_PlayerInfo.m_Series0Scores;
       else if (iDifficulty == 1) scores = m_PlayerInfo.m_Series1Scores;
@@ -3087,7 +3086,7 @@ public class Game : DTMonoBehaviour
 
   public virtual string GetHighscoreModeName(int iHighscoreMode)
   {
-    return iHighscoreMode == 1 ? "Normal" : iHighscoreMode == 3 ? "Inverted" : iHighscoreMode == 5 ? "Series" : string.Empty;
+    return iHighscoreMode == (int)GameMode.NormalChallenge ? "Normal" : iHighscoreMode == (int)GameMode.InvertedChallenge ? "Inverted" : iHighscoreMode == (int)GameMode.SeriesChallenge ? "Series" : string.Empty;
   }
 
   public virtual string GetHighscoreTimeName(int iHighscoreTime)
