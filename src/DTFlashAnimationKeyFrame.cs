@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [Serializable]
@@ -8,7 +7,7 @@ public class DTFlashAnimationKeyFrame : ScriptableObject
 	public float m_fTime;
 
 	/// <summary>
-	/// Empty unless the source record had more than five values.
+	/// Empty unless the source record had eight or more values.
 	/// </summary>
 	public string m_szObjectName;
 

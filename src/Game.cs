@@ -2302,7 +2302,7 @@ public class Game : DTMonoBehaviour
         int iSelection = GetLoopingSelection(Mathf.RoundToInt(-fPos / 36.0f), 10);
 
         fValue = m_FinalSeries[ii];
-        // Answer choices are overwritten at the same slot index, following the original code.
+        // The answer choice at the same slot index is overwritten too.
         m_SeriesResults[iSelection] = fValue;
         m_SeriesWheelInfos[ii].m_Values[iSelection] = (int)fValue;
         m_SeriesWheelInfos[ii].m_ValuesText[iSelection] = string.Empty + fValue;
