@@ -59,6 +59,8 @@ public class Maths
 		float fMove = fSmoothMoveToTarget * fDeltaTime;
 		
 		// clamp overflow move
+		// Comparing squares avoids two Abs calls while still clamping a move whose size exceeds
+		// the remaining gap, which a large speed times delta would cause.
 		if ((fMove * fMove) > (fUnSmoothMoveToTarget * fUnSmoothMoveToTarget))
 			fMove = fUnSmoothMoveToTarget;
 		
@@ -66,8 +68,6 @@ public class Maths
 		if (Mathf.Abs(fMove) <= .0001f)
 			return fTargetValue;
 		
-		// Comparing squares avoids two Abs calls while still clamping a move whose size exceeds
-		// the remaining gap, which a large speed times delta would cause.
 		return fActualValue + fMove;
 	}
 	//-----------------------------------------------------------------
